@@ -557,9 +557,8 @@ namespace X3000_ControlCenterCommon
                         {
                             if (sInput.ToUpper().StartsWith("LAENDERCODE="))
                             {
-                                var ret = sInput.Substring(sInput.IndexOf("=") + 1);
                                 // The only value stored uppercase.
-                                this.FiskalLaenderCode = ret.ToUpper();
+                                this.FiskalLaenderCode = sInput.Substring(sInput.IndexOf("=") + 1).ToUpper();
                             }
                             else if (sInput.ToUpper().StartsWith("URL="))
                             {
